@@ -31,8 +31,9 @@ public class GameTests : IDisposable
 
     private static T WaitFor<T>(Func<T> find) where T : class
     {
+        T found;
         for (int i = 0; i < 100; i++, Thread.Sleep(100))
-            if (find() != null) return find();
+            if ((found = find()) != null) return found;
         throw new TimeoutException();
     }
 
