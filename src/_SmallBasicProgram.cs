@@ -156,7 +156,7 @@ internal static void startgame() {
             Microsoft.SmallBasic.Library.Shapes.Move(treasure, treasurex, treasurey);
             validplacement = ((Microsoft.SmallBasic.Library.Primitive)("False"));
             // The loop redraws both player spots until they are more than 100 apart and each is
-            // more than 50 from the treasure. The treasure itself is placed once and never moves.
+            // more than 100 from the treasure. The treasure itself is placed once and never moves.
             // With these ranges some pair is always found, but the number of tries is not bounded.
             while (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((validplacement == ((Microsoft.SmallBasic.Library.Primitive)("False")))))
             {
@@ -172,7 +172,7 @@ internal static void startgame() {
                 treasuredist2 = Microsoft.SmallBasic.Library.Math.SquareRoot((((batx - treasurex) * (batx - treasurex)) + ((baty - treasurey) * (baty - treasurey))));
                 // Primitive.op_And evaluates both sides, so all three distances are always
                 // computed.
-                if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_And(Microsoft.SmallBasic.Library.Primitive.op_And((playerdistance > ((Microsoft.SmallBasic.Library.Primitive)(100))), (treasuredist1 > ((Microsoft.SmallBasic.Library.Primitive)(50)))), (treasuredist2 > ((Microsoft.SmallBasic.Library.Primitive)(50))))))
+                if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_And(Microsoft.SmallBasic.Library.Primitive.op_And((playerdistance > ((Microsoft.SmallBasic.Library.Primitive)(100))), (treasuredist1 > ((Microsoft.SmallBasic.Library.Primitive)(100)))), (treasuredist2 > ((Microsoft.SmallBasic.Library.Primitive)(100))))))
                 {
                     validplacement = ((Microsoft.SmallBasic.Library.Primitive)("True"));
                 }
@@ -320,9 +320,8 @@ internal static void onkeydown() {
 /// Function for checktreasure
 /// </summary>
 internal static void checktreasure() {
-            // Both distances use image corners. The win radius of 100 is wider than the 50 kept at
-            // placement, so a player who starts between 50 and 100 from the treasure wins on their
-            // first valid move, even if that move leads away from it.
+            // Both distances use image corners. Placement keeps both players more than 100 from
+            // the treasure, so no one starts within the win radius of 100 and only a move can win.
             superdist = Microsoft.SmallBasic.Library.Math.SquareRoot((((superx - treasurex) * (superx - treasurex)) + ((supery - treasurey) * (supery - treasurey))));
             batdist = Microsoft.SmallBasic.Library.Math.SquareRoot((((batx - treasurex) * (batx - treasurex)) + ((baty - treasurey) * (baty - treasurey))));
             // treasurecollected makes the win happen only once per game. Superman is tested before

@@ -181,7 +181,7 @@ public class GameTests : IDisposable
             PointF treasure = Corner("treasurex", "treasurey"), superman = Corner("superx", "supery"), batman = Corner("batx", "baty");
             Assert.True(treasure.X >= 21 && treasure.X <= 820 && treasure.Y >= 51 && treasure.Y <= 550);
             Assert.True(Distance(superman, batman) > 100);
-            Assert.True(Distance(superman, treasure) > 50 && Distance(batman, treasure) > 50);
+            Assert.True(Distance(superman, treasure) > 100 && Distance(batman, treasure) > 100);
         }
     }
 
