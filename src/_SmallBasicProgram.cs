@@ -35,7 +35,7 @@ internal sealed class _SmallBasicProgram {
     private static Microsoft.SmallBasic.Library.Primitive superdist;
     private static Microsoft.SmallBasic.Library.Primitive batdist;
     private static Microsoft.SmallBasic.Library.Primitive winnermessage;
-    private static Microsoft.SmallBasic.Library.Primitive exitbttn;
+    private static Microsoft.SmallBasic.Library.Primitive gameoverbutton;
     /// <summary>
     /// The entry point of the program.
     /// </summary>
@@ -370,8 +370,8 @@ internal static void gameover() {
             // The message is drawn at a fixed position of 280 across and 250 down. It is not
             // centred to its width.
             Microsoft.SmallBasic.Library.GraphicsWindow.DrawText(((Microsoft.SmallBasic.Library.Primitive)(280)), ((Microsoft.SmallBasic.Library.Primitive)(250)), winnermessage);
-            exitbttn = Microsoft.SmallBasic.Library.Controls.AddButton(((Microsoft.SmallBasic.Library.Primitive)("Гарах")), ((Microsoft.SmallBasic.Library.Primitive)(350)), ((Microsoft.SmallBasic.Library.Primitive)(320)));
-            Microsoft.SmallBasic.Library.Controls.SetSize(exitbttn, ((Microsoft.SmallBasic.Library.Primitive)(200)), ((Microsoft.SmallBasic.Library.Primitive)(60)));
+            gameoverbutton = Microsoft.SmallBasic.Library.Controls.AddButton(((Microsoft.SmallBasic.Library.Primitive)("Гарах")), ((Microsoft.SmallBasic.Library.Primitive)(350)), ((Microsoft.SmallBasic.Library.Primitive)(320)));
+            Microsoft.SmallBasic.Library.Controls.SetSize(gameoverbutton, ((Microsoft.SmallBasic.Library.Primitive)(200)), ((Microsoft.SmallBasic.Library.Primitive)(60)));
             // onbuttonclick is still attached alongside this handler. Both run for every click,
             // and each compares LastClickedButton against its own buttons, so each handler acts
             // only on clicks meant for it.
@@ -383,11 +383,11 @@ internal static void gameover() {
 /// </summary>
 internal static void ongameoverbuttonclick() {
             clicked = Microsoft.SmallBasic.Library.Controls.LastClickedButton;
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((clicked == exitbttn)))
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((clicked == gameoverbutton)))
             {
                 // The button is removed before Program.End, though ending the program closes the
                 // window anyway.
-                Microsoft.SmallBasic.Library.Controls.Remove(exitbttn);
+                Microsoft.SmallBasic.Library.Controls.Remove(gameoverbutton);
                 Microsoft.SmallBasic.Library.Program.End();
             }
 }
